@@ -17,6 +17,7 @@ using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;
 using TextBox = System.Windows.Controls.TextBox;
 using UserControl = System.Windows.Controls.UserControl;
+using Brushes = System.Windows.Media.Brushes;
 
 using System.Management.Automation;
 using System.Collections.Concurrent;
@@ -74,6 +75,364 @@ namespace PrinterExtensionDesktop
         private static bool IsDocumentMarginsFeature(PrintSchemaFeatureHelper node) { return node.FeatureName == "DocumentMargins"; }
         private static bool IsDocumentTintTestingFeature(PrintSchemaFeatureHelper node) { return node.FeatureName == "DocumentTintTesting"; }
         private static bool IsPageResolutionFeature(PrintSchemaFeatureHelper node) { return node.FeatureName == "PageResolution"; }
+        private static bool IsRasterCompressionFeature(PrintSchemaFeatureHelper node) { return node.FeatureName == "JobRasterCompression"; }
+        private static bool IsPagePosterFeature(PrintSchemaFeatureHelper node) { return node.FeatureName == "PagePoster"; }
+
+        #region Fields
+
+        internal Grid MainGrid, previewPane, pageGrid, clipGrid, bookletGrid, gridBookletUp, gridBookletDown, gridBookletLeft, gridBookletRight,
+            NUpGrid, spiralVGrid, SpiralVContentGrid, spiralHGrid, SpiralHContentGrid, paperGrid, contentGrid, captionGrid, pictGrid, envelopeGrid,
+            posterGrid, ShortCutsGrid, PaperGrid, FinishingGrid, OthersGrid;
+        internal ColumnDefinition SettingsPane;
+        internal ValidationModalDialog ValidationModalDialog;
+        internal Border boundingBorder;
+        internal System.Windows.Shapes.Rectangle wmBookletUp, wmBookletDown, wmBookletLeft, wmBookletRight, RedBar, GreenBar, BlueBar, wmRect, boundingRect;
+        internal Line dashBookletHorizontal, dashBookletVertical;
+        internal StackPanel descPane, stBorderless, stColorlok;
+        internal TextBlock txtBookletUp, txtBookletDown, txtBookletLeft, txtBookletRight, txtPreviewCaption, descStr2, txtManualDuplex,
+            lblPrintingShortcutsDesc, txtSCPaperDim, txtPaperDim, groupOrientationTextBlock;
+        internal TabItem ShortCutsTab, PaperTab, LayoutTab, AdvancedTab, OtherTab;
+        internal GroupBox groupPaperOptions, groupBorderless, groupPrintQuality, groupColorOptions, groupDocumentOptions, groupOrientation,
+            groupAdvanced, groupPoster;
+        internal Label lblPrintingShortcuts, lblSCMediaSize, lblSCBorderless, lblSCPaperType, lblSCPrintOnBothSides, lblSCPagesPerSheet,
+            lblSCBookletLayout, lblSCRGBColor, lblSCPrintQuality, lblMediaSize, lblInputBin, lblPaperType, lblPrintInGrayscale, lblBookletLayout,
+            lblPagesPerSheet, txtNUpLayout, LblPagestoprint, LblPreserveLayout, LblTintTesting, LblRasterCompression;
+        internal ListBox listPrintingShortcuts;
+        internal Button btnSettingsSaveAs, btnSettingsDelete, btnSettingsReset, btnCustomSizes, AboutButton, OkButton, CancelButton;
+        internal ComboBox cboSCPageMediaSize, cboSCBorderless, cboSCPageMediaType, cboSCPrintOnBothSides, cboSCDocumentNUp, cboSCBookletLayout,
+            cboSCRGBColor, cboSCResolution, cboPageMediaSize, cboDocumentInputBin, cboPageMediaType, cboBorderless, cboResolution,
+            cboPrintInGrayscale, cboPrintOnBothSides, cboBookletLayout, cboNupBorders, cboDocumentNUp, cbo2UpLayout, cboJobPresentationDirection,
+            cboPagestoprint, cboPreserveLayout, cboTintTesting, cboRasterCompression, cboDummyNup, cboDummyptop, cboDummyMaxdpi,
+            cboDummyResolution, cboPagePoster;
+        internal CheckBox chkPrintOnBothSides, chkFlipPagesUp, chkNUpBorders, chkRLT, chkReverse, chkBlackText, chkMaxDPI;
+        internal RadioButton rdoPortrait, rdoLandscape;
+        private bool _contentLoaded;
+
+        #endregion
+
+        private readonly PrinterExtensionEventArgs eventArgs;
+        private readonly ConcurrentDictionary<PrintSchemaFeatureHelper, PrintSchemaOption> openingSelections = new ConcurrentDictionary<PrintSchemaFeatureHelper, PrintSchemaOption>();
+        private System.Collections.Generic.List<PrintSchemaFeatureHelper> features;
+        private PrintingShortcutsProvider shortcuts;
+        private bool requestEnded;
+        /// <summary>
+        /// One unit for both paper-dimension texts: inches, else millimetres.
+        /// </summary>
+        private bool inches;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Keeps the print-preferences event's args first, so that Window_Initialized_1, raised at
+        /// the end of InitializeComponent, has the ticket.
+        /// </summary>
+        public DesktopPrintPreference(PrinterExtensionEventArgs args)
+        {
+            eventArgs = args;
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Loads the window's markup, as the XAML compiler's generated file would.
+        /// </summary>
+        [DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded) return;
+            _contentLoaded = true;
+            Application.LoadComponent(this, new Uri("/PrinterExtensionDesktop;component/desktopprintpreference.xaml", UriKind.Relative));
+        }
+
+        private string Unit { get { return inches ? Strings.Inches : Strings.Millimetres; } }
+
+        private double MicronsPerUnit { get { return inches ? 25400 : 1000; } }
+
+        private void Window_Initialized_1(object sender, EventArgs e)
+        {
+            features = new System.Collections.Generic.List<PrintSchemaFeatureHelper>();
+            foreach (PrintSchemaFeature feature in eventArgs.Ticket.Features)
+            {
+                PrintSchemaFeatureHelper helper = new PrintSchemaFeatureHelper(feature);
+                helper.PropertyChanged += (changed, args) => UpdatePreview();
+                openingSelections[helper] = helper.SelectedOption;
+                features.Add(helper);
+            }
+            Bind(IsPageMediaSizeFeature, cboPageMediaSize, cboSCPageMediaSize);
+            Bind(IsJobInputBinFeature, cboDocumentInputBin);
+            Bind(IsPageMediaTypeFeature, cboPageMediaType, cboSCPageMediaType);
+            Bind(IsPageBorderlessFeature, cboBorderless, cboSCBorderless);
+            Bind(IsPageOutputQualityFeature, cboResolution, cboSCResolution);
+            Bind(IsPageResolutionFeature, cboDummyResolution);
+            Bind(IsPageOutputColorFeature, cboPrintInGrayscale, cboSCRGBColor);
+            Bind(IsJobDuplexFeature, cboPrintOnBothSides, cboSCPrintOnBothSides);
+            Bind(IsManualDuplexFeature, chkPrintOnBothSides);
+            Bind(IsJobFlipPageUpFeature, chkFlipPagesUp);
+            Bind(IsDocumentBindingFeature, cboBookletLayout, cboSCBookletLayout);
+            Bind(IsDocumentNUpFeature, cboDocumentNUp, cboSCDocumentNUp, cboDummyNup);
+            Bind(IsJobNUpBordersFeature, cboNupBorders);
+            Bind(IsJobPresentationDirectionFeature, cboJobPresentationDirection, cbo2UpLayout);
+            Bind(IsRltFeature, chkRLT);
+            Bind(IsJobPageOrderFeature, chkReverse);
+            Bind(IsPageBlackTextFeature, chkBlackText);
+            Bind(IsMaxDpiFeature, chkMaxDPI, cboDummyMaxdpi);
+            Bind(IsDocumentPageRangesFeature, cboPagestoprint, cboDummyptop);
+            Bind(IsDocumentMarginsFeature, cboPreserveLayout);
+            Bind(IsDocumentTintTestingFeature, cboTintTesting);
+            Bind(IsRasterCompressionFeature, cboRasterCompression);
+            Bind(IsPagePosterFeature, cboPagePoster);
+            Title = string.Format(Strings.Title, eventArgs.Printer.Name);
+            // Another process starts the window: it comes up above the application that asked.
+            Topmost = true;
+            shortcuts = new PrintingShortcutsProvider(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            listPrintingShortcuts.ItemsSource = shortcuts.Names;
+            ValidationModalDialog.Completed += ValidationModalDialog_Completed;
+        }
+
+        /// <summary>
+        /// Binds the controls to the feature that the predicate finds, or disables them without one.
+        /// </summary>
+        private void Bind(Predicate<PrintSchemaFeatureHelper> predicate, params Control[] controls)
+        {
+            PrintSchemaFeatureHelper helper = features.Find(predicate);
+            foreach (Control control in controls)
+            {
+                control.IsEnabled = helper != null;
+                if (helper == null) continue;
+                ComboBox combo = control as ComboBox;
+                if (combo == null)
+                {
+                    control.SetBinding(CheckBox.IsCheckedProperty, new Binding("IsOn") { Source = helper, Mode = BindingMode.TwoWay });
+                    continue;
+                }
+                combo.DisplayMemberPath = "DisplayName";
+                combo.ItemsSource = helper.Options;
+                combo.SetBinding(ComboBox.SelectedItemProperty, new Binding("SelectedOption") { Source = helper, Mode = BindingMode.TwoWay });
+            }
+        }
+
+        private void Window_Activated_1(object sender, EventArgs e)
+        {
+            Topmost = false;
+        }
+
+        private void Window_Loaded_1(object sender, RoutedEventArgs e)
+        {
+            PrintSchemaFeatureHelper orientation = features.Find(IsPageOrientationFeature);
+            groupOrientation.IsEnabled = orientation != null;
+            if (orientation != null) (orientation.SelectedOption.Name == "Landscape" ? rdoLandscape : rdoPortrait).IsChecked = true;
+            chkNUpBorders.IsChecked = IsOn(IsJobNUpBordersFeature);
+            UpdatePreview();
+        }
+
+        private void rdoPortrait_Checked(object sender, RoutedEventArgs e)
+        {
+            Select(IsPageOrientationFeature, option => option.Name == "Portrait");
+        }
+
+        private void rdoLandscape_Checked(object sender, RoutedEventArgs e)
+        {
+            Select(IsPageOrientationFeature, option => option.Name == "Landscape");
+        }
+
+        private void chkNUpBorders_Checked(object sender, RoutedEventArgs e)
+        {
+            SetOn(IsJobNUpBordersFeature, true);
+        }
+
+        private void chkNUpBorders_Unchecked(object sender, RoutedEventArgs e)
+        {
+            SetOn(IsJobNUpBordersFeature, false);
+        }
+
+        /// <summary>
+        /// A booklet layout chosen on the shortcuts tab puts two pages on each side of a sheet.
+        /// </summary>
+        private void cboSCDocumentNUp_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (sender == cboSCBookletLayout && cboSCBookletLayout.SelectedIndex > 0) Select(IsDocumentNUpFeature, option => option.PagesPerSheet == 2);
+        }
+
+        private void txtPaperDim_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            inches = !inches;
+            UpdatePreview();
+        }
+
+        private void txtSCPaperDim_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            txtPaperDim_MouseDown(sender, e);
+        }
+
+        private void HtmlHelp_MouseRightButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            descStr2.Text = Strings.Help(((FrameworkElement)sender).Name);
+        }
+
+        private void HtmlHelp_F1KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.F1) descStr2.Text = Strings.Help(((FrameworkElement)sender).Name);
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            if (sender == OkButton)
+            {
+                ValidationModalDialog.Run(eventArgs.Ticket.ValidateAsync());
+                return;
+            }
+            eventArgs.Request.Cancel();
+            requestEnded = true;
+            Close();
+        }
+
+        /// <summary>
+        /// Commits the validated ticket, unless it has conflicts that the user does not keep.
+        /// </summary>
+        private void ValidationModalDialog_Completed(object sender, PrintSchemaAsyncOperationEventArgs e)
+        {
+            string conflicts = string.Empty;
+            foreach (PrintSchemaFeature feature in e.Constrained) conflicts += Environment.NewLine + feature.DisplayName + ": " + feature.SelectedOption.DisplayName;
+            if (conflicts.Length > 0 && MessageBox.Show(this, string.Format(Strings.Conflicts, conflicts), Title, MessageBoxButton.YesNo, MessageBoxImage.Warning) != MessageBoxResult.Yes) return;
+            eventArgs.Ticket.Commit();
+            eventArgs.Request.Complete();
+            requestEnded = true;
+            Close();
+        }
+
+        /// <summary>
+        /// A window closed by its title bar cancels the request.
+        /// </summary>
+        private void DesktopPrintPreference_Closing(object sender, CancelEventArgs e)
+        {
+            if (!requestEnded) eventArgs.Request.Cancel();
+        }
+
+        private void listPrintingShortcuts_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (listPrintingShortcuts.SelectedItem != null) shortcuts.Apply((string)listPrintingShortcuts.SelectedItem, features);
+        }
+
+        private void btnSettingsSaveAs_Click(object sender, RoutedEventArgs e)
+        {
+            string name = Microsoft.VisualBasic.Interaction.InputBox(Strings.SaveAsPrompt, Title, string.Empty).Trim();
+            if (name.Length == 0) return;
+            shortcuts.Save(name, features);
+            listPrintingShortcuts.ItemsSource = shortcuts.Names;
+        }
+
+        private void btnSettingsDelete_Click(object sender, RoutedEventArgs e)
+        {
+            if (listPrintingShortcuts.SelectedItem == null) return;
+            shortcuts.Delete((string)listPrintingShortcuts.SelectedItem);
+            listPrintingShortcuts.ItemsSource = shortcuts.Names;
+        }
+
+        private void btnSettingsReset_Click(object sender, RoutedEventArgs e)
+        {
+            foreach (var opening in openingSelections) opening.Key.SelectedOption = opening.Value;
+        }
+
+        /// <summary>
+        /// Sets the custom paper size to the "width x height" asked for, and selects it.
+        /// </summary>
+        private void btnCustomSizes_Click(object sender, RoutedEventArgs e)
+        {
+            string[] size = Microsoft.VisualBasic.Interaction.InputBox(string.Format(Strings.CustomSizePrompt, Unit), Title, string.Empty).Split('x', 'X');
+            PrintSchemaFeatureHelper paper = features.Find(IsPageMediaSizeFeature);
+            PrintSchemaOption custom = paper?.Options.Find(option => option.Name == "CustomMediaSize");
+            double width, height;
+            if (custom == null || size.Length != 2 || !double.TryParse(size[0], out width) || !double.TryParse(size[1], out height) || width <= 0 || height <= 0) return;
+            custom.WidthInMicrons = (int)(width * MicronsPerUnit);
+            custom.HeightInMicrons = (int)(height * MicronsPerUnit);
+            paper.SelectedOption = custom;
+        }
+
+        private void AboutButton_Click(object sender, RoutedEventArgs e)
+        {
+            System.Reflection.AssemblyName program = typeof(DesktopPrintPreference).Assembly.GetName();
+            MessageBox.Show(this, string.Format(Strings.About, program.Name, program.Version, eventArgs.Printer.Name), Title);
+        }
+
+        private void Select(Predicate<PrintSchemaFeatureHelper> predicate, Predicate<PrintSchemaOption> match)
+        {
+            PrintSchemaFeatureHelper helper = features.Find(predicate);
+            PrintSchemaOption option = helper?.Options.Find(match);
+            if (option != null) helper.SelectedOption = option;
+        }
+
+        private void SetOn(Predicate<PrintSchemaFeatureHelper> predicate, bool on)
+        {
+            PrintSchemaFeatureHelper helper = features.Find(predicate);
+            if (helper != null) helper.IsOn = on;
+        }
+
+        private bool IsOn(Predicate<PrintSchemaFeatureHelper> predicate)
+        {
+            PrintSchemaFeatureHelper helper = features.Find(predicate);
+            return helper != null && helper.IsOn;
+        }
+
+        private bool IsSelected(Predicate<PrintSchemaFeatureHelper> predicate, string optionName)
+        {
+            PrintSchemaFeatureHelper helper = features.Find(predicate);
+            return helper != null && helper.SelectedOption.Name == optionName;
+        }
+
+        private static Visibility Shown(bool shown)
+        {
+            return shown ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Redraws the preview from the ticket's selections.
+        /// </summary>
+        private void UpdatePreview()
+        {
+            PrintSchemaFeatureHelper size = features.Find(IsPageMediaSizeFeature);
+            if (size != null)
+            {
+                PrintSchemaOption paper = size.SelectedOption;
+                bool landscape = IsSelected(IsPageOrientationFeature, "Landscape");
+                double scale = 220.0 / Math.Max(paper.WidthInMicrons, paper.HeightInMicrons);
+                pageGrid.Width = (landscape ? paper.HeightInMicrons : paper.WidthInMicrons) * scale;
+                pageGrid.Height = (landscape ? paper.WidthInMicrons : paper.HeightInMicrons) * scale;
+                txtPreviewCaption.Text = paper.DisplayName;
+                txtPaperDim.Text = txtSCPaperDim.Text = string.Format("{0:0.##} x {1:0.##} {2}", paper.WidthInMicrons / MicronsPerUnit, paper.HeightInMicrons / MicronsPerUnit, Unit);
+                envelopeGrid.Visibility = Shown(paper.Name.Contains("Envelope"));
+            }
+
+            PrintSchemaFeatureHelper nup = features.Find(IsDocumentNUpLayoutFeature);
+            int pages = nup == null ? 1 : nup.SelectedOption.PagesPerSheet;
+            int columns = (int)Math.Ceiling(Math.Sqrt(pages));
+            NUpGrid.Children.Clear();
+            NUpGrid.ColumnDefinitions.Clear();
+            NUpGrid.RowDefinitions.Clear();
+            for (int column = 0; column < columns; column++) NUpGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            for (int row = 0; row * columns < pages; row++) NUpGrid.RowDefinitions.Add(new RowDefinition());
+            for (int page = 0; page < pages; page++)
+            {
+                Border cell = new Border { BorderBrush = Brushes.Gray, BorderThickness = new Thickness(IsOn(IsJobNUpBordersFeature) ? 1 : 0) };
+                cell.Child = new TextBlock { Text = (page + 1).ToString(), HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+                Grid.SetColumn(cell, page % columns);
+                Grid.SetRow(cell, page / columns);
+                NUpGrid.Children.Add(cell);
+            }
+
+            bookletGrid.Visibility = Shown(IsOn(IsDocumentBindingFeature));
+            posterGrid.Visibility = Shown(IsOn(IsPagePosterFeature));
+            boundingRect.Visibility = Shown(!IsOn(IsPageBorderlessFeature));
+            txtManualDuplex.Visibility = Shown(IsOn(IsManualDuplexFeature));
+            bool color = IsSelected(IsPageOutputColorFeature, "Color");
+            RedBar.Fill = color ? Brushes.Red : Brushes.DimGray;
+            GreenBar.Fill = color ? Brushes.Green : Brushes.Gray;
+            BlueBar.Fill = color ? Brushes.Blue : Brushes.DarkGray;
+            txtNUpLayout.IsEnabled = pages > 1;
+            cbo2UpLayout.IsEnabled = cboJobPresentationDirection.IsEnabled = pages > 1 && features.Exists(IsJobPresentationDirectionFeature);
+            chkNUpBorders.IsEnabled = pages > 1 && features.Exists(IsJobNUpBordersFeature);
+            cbo2UpLayout.Visibility = Shown(pages == 2);
+            cboJobPresentationDirection.Visibility = Shown(pages > 2);
+        }
+
         #region IComponentConnector Members
 
         /// <summary>
@@ -294,24 +653,28 @@ namespace PrinterExtensionDesktop
                     this.listPrintingShortcuts = ((System.Windows.Controls.ListBox)(target));
                     this.listPrintingShortcuts.MouseRightButtonUp += new System.Windows.Input.MouseButtonEventHandler(this.HtmlHelp_MouseRightButtonUp);
                     this.listPrintingShortcuts.KeyDown += new System.Windows.Input.KeyEventHandler(this.HtmlHelp_F1KeyDown);
+                    this.listPrintingShortcuts.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(this.listPrintingShortcuts_SelectionChanged);
                     return;
 
                 case 49:
                     this.btnSettingsSaveAs = ((System.Windows.Controls.Button)(target));
                     this.btnSettingsSaveAs.MouseRightButtonUp += new System.Windows.Input.MouseButtonEventHandler(this.HtmlHelp_MouseRightButtonUp);
                     this.btnSettingsSaveAs.KeyDown += new System.Windows.Input.KeyEventHandler(this.HtmlHelp_F1KeyDown);
+                    this.btnSettingsSaveAs.Click += new System.Windows.RoutedEventHandler(this.btnSettingsSaveAs_Click);
                     return;
 
                 case 50:
                     this.btnSettingsDelete = ((System.Windows.Controls.Button)(target));
                     this.btnSettingsDelete.MouseRightButtonUp += new System.Windows.Input.MouseButtonEventHandler(this.HtmlHelp_MouseRightButtonUp);
                     this.btnSettingsDelete.KeyDown += new System.Windows.Input.KeyEventHandler(this.HtmlHelp_F1KeyDown);
+                    this.btnSettingsDelete.Click += new System.Windows.RoutedEventHandler(this.btnSettingsDelete_Click);
                     return;
 
                 case 51:
                     this.btnSettingsReset = ((System.Windows.Controls.Button)(target));
                     this.btnSettingsReset.MouseRightButtonUp += new System.Windows.Input.MouseButtonEventHandler(this.HtmlHelp_MouseRightButtonUp);
                     this.btnSettingsReset.KeyDown += new System.Windows.Input.KeyEventHandler(this.HtmlHelp_F1KeyDown);
+                    this.btnSettingsReset.Click += new System.Windows.RoutedEventHandler(this.btnSettingsReset_Click);
                     return;
 
                 case 52:
@@ -458,6 +821,7 @@ namespace PrinterExtensionDesktop
                     this.btnCustomSizes = ((System.Windows.Controls.Button)(target));
                     this.btnCustomSizes.MouseRightButtonUp += new System.Windows.Input.MouseButtonEventHandler(this.HtmlHelp_MouseRightButtonUp);
                     this.btnCustomSizes.KeyDown += new System.Windows.Input.KeyEventHandler(this.HtmlHelp_F1KeyDown);
+                    this.btnCustomSizes.Click += new System.Windows.RoutedEventHandler(this.btnCustomSizes_Click);
                     return;
 
                 case 76:
@@ -732,6 +1096,7 @@ namespace PrinterExtensionDesktop
 
                 case 130:
                     this.AboutButton = ((System.Windows.Controls.Button)(target));
+                    this.AboutButton.Click += new System.Windows.RoutedEventHandler(this.AboutButton_Click);
                     return;
 
                 case 131:
