@@ -17,7 +17,7 @@ namespace Vallania.PrinterExtension.Resources
         public const string GeneralHelp = "Right-click a setting for its help.";
 
         /// <summary>
-        /// One sentence a topic, and the names of the controls that share it.
+        /// The controls of each topic, and its help text.
         /// </summary>
         private static readonly string[][] HelpTopics =
         {
@@ -25,7 +25,7 @@ namespace Vallania.PrinterExtension.Resources
             new[] { "lblSCMediaSize cboSCPageMediaSize lblMediaSize cboPageMediaSize btnCustomSizes", "Paper size is the size of the sheets; click its dimensions to switch between inches and millimetres." },
             new[] { "lblSCBorderless cboSCBorderless cboBorderless", "Borderless printing prints to the edges of the paper." },
             new[] { "lblSCPaperType cboSCPageMediaType lblPaperType cboPageMediaType", "Paper type tells the printer what it prints on." },
-            new[] { "lblInputBin cboDocumentInputBin", "Paper source is the tray that the printer takes the paper from." },
+            new[] { "lblInputBin cboDocumentInputBin", "Paper source is the tray that the paper comes from." },
             new[] { "lblSCPrintOnBothSides cboSCPrintOnBothSides chkPrintOnBothSides chkFlipPagesUp", "Printing on both sides saves paper; manually, you turn the pages over." },
             new[] { "lblSCPagesPerSheet cboSCDocumentNUp lblPagesPerSheet cboDocumentNUp chkNUpBorders txtNUpLayout cboJobPresentationDirection", "Pages per sheet prints several smaller pages on each sheet." },
             new[] { "lblSCBookletLayout cboSCBookletLayout lblBookletLayout cboBookletLayout", "Booklet layout prints two pages on each side, to fold into a book." },
