@@ -23,6 +23,8 @@ using System.Management.Automation;
 using System.Collections.Concurrent;
 using System.Windows.Threading;
 using System.Windows.Shapes;
+using System.Collections.Generic;
+using System.Windows.Input;
 
 namespace PrinterExtensionDesktop
 {
@@ -112,7 +114,7 @@ namespace PrinterExtensionDesktop
 
         private readonly PrinterExtensionEventArgs eventArgs;
         private readonly ConcurrentDictionary<PrintSchemaFeatureHelper, PrintSchemaOption> openingSelections = new ConcurrentDictionary<PrintSchemaFeatureHelper, PrintSchemaOption>();
-        private System.Collections.Generic.List<PrintSchemaFeatureHelper> features;
+        private List<PrintSchemaFeatureHelper> features;
         private PrintingShortcutsProvider shortcuts;
         private bool requestEnded;
         /// <summary>
@@ -149,7 +151,7 @@ namespace PrinterExtensionDesktop
 
         private void Window_Initialized_1(object sender, EventArgs e)
         {
-            features = new System.Collections.Generic.List<PrintSchemaFeatureHelper>();
+            features = new List<PrintSchemaFeatureHelper>();
             foreach (PrintSchemaFeature feature in eventArgs.Ticket.Features)
             {
                 PrintSchemaFeatureHelper helper = new PrintSchemaFeatureHelper(feature);
@@ -252,25 +254,25 @@ namespace PrinterExtensionDesktop
             if (sender == cboSCBookletLayout && cboSCBookletLayout.SelectedIndex > 0) Select(IsDocumentNUpFeature, option => option.PagesPerSheet == 2);
         }
 
-        private void txtPaperDim_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void txtPaperDim_MouseDown(object sender, MouseButtonEventArgs e)
         {
             inches = !inches;
             UpdatePreview();
         }
 
-        private void txtSCPaperDim_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void txtSCPaperDim_MouseDown(object sender, MouseButtonEventArgs e)
         {
             txtPaperDim_MouseDown(sender, e);
         }
 
-        private void HtmlHelp_MouseRightButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void HtmlHelp_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
             descStr2.Text = Strings.Help(((FrameworkElement)sender).Name);
         }
 
-        private void HtmlHelp_F1KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        private void HtmlHelp_F1KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == System.Windows.Input.Key.F1) descStr2.Text = Strings.Help(((FrameworkElement)sender).Name);
+            if (e.Key == Key.F1) descStr2.Text = Strings.Help(((FrameworkElement)sender).Name);
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
